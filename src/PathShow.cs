@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class PathShow : MonoBehaviour {
+
+	public Transform[] AllPaths;
+	public Color Cgizmoz;
+
+	void OnDrawGizmos()
+	{
+		// Index 0 is this transform itself, so lines join consecutive children starting at the
+		// first child.
+		AllPaths = transform.GetComponentsInChildren<Transform>();
+		for (int i = 0; i < AllPaths.Length; i++) {
+			if (i > 1)
+			{
+				if(AllPaths[i] != transform)
+				{
+
+					int x = i - 1;
+					Gizmos.DrawLine(AllPaths[x].position,AllPaths[i].position);
+				}
+
+			}
+		}
+	}
+
+}
