@@ -355,9 +355,8 @@ public class CustomContoller : MonoBehaviour
 					}
 				}
 			}
-			// The exact value 5 is compared, so the rescue only completes the level while the kill
-			// count is exactly five.
-			if (enemyCounter == 5) {
+			// The rescue completes the level once five or more enemies are killed.
+			if (enemyCounter >= 5) {
 				if (player.GetComponent<PlayerDeath> ().isRescued) {
 					StartCoroutine ("levelComplete");
 				}
@@ -386,8 +385,8 @@ public class CustomContoller : MonoBehaviour
 			}
 		}/*Timer Start*/
 		// The countdown runs only after Play sets isSceneStarted, which happens only for levels
-		// with isEnableTime. It also stops while paused, and DisableVehControls clears
-		// isSceneStarted.
+		// with isEnableTime. It holds while paused, and DisableVehControls clears isSceneStarted
+		// when it hides the HUD.
 		if (isSceneStarted) {
 			if (!isGamePaused) {
 				if (levelTime >= 0)
@@ -501,11 +500,11 @@ public class CustomContoller : MonoBehaviour
 		isGamePaused=true;
 	}
 	/// <summary>
-	/// Besides hiding the HUD, this always clears isSceneStarted, so any call to it, including with
-	/// true, stops the countdown.
+	/// Besides hiding the HUD, false stops the countdown; true, from ResumeGame, lets a timed level
+	/// count down again.
 	/// </summary>
 	public void DisableVehControls(bool a){
-		isSceneStarted=false;
+		isSceneStarted = a && LevelManager.Instance.currentLevel.isEnableTime;
 		controlls.SetActive (a);	
 		healtbar.SetActive (a);	
 		miniMap.GetComponent<Image> ().enabled = a;

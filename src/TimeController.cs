@@ -14,7 +14,7 @@ public class TimeController : MonoBehaviour {
 	/// Seconds per level, indexed by build index; 500000 s is about 139 hours, so those levels have
 	/// no practical limit.
 	/// </summary>
-	int[] timeToCompleteLevels=  new int[]{180,180,100,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,1000,1000,1000};
+	int[] timeToCompleteLevels=  new int[]{180,180,100,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,500000,1000,1000,1000,1000};
 
 	public static bool isTimeOver=false;
 	public static bool gunIsSelected;

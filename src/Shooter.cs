@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Shooter : MonoBehaviour {
+	public float castleStoppingDistance;
+}
