@@ -266,7 +266,6 @@ public static class Scenes {
 		cc.level10StartVideo = Props ("Level10Start", 2);
 		cc.level11StartVideo = Props ("Level11Start", 1);
 		cc.level12StartVideo = Props ("Level12Start", 1);
-		cc.CamCubePoints = new GameObject[0];
 		follow.levelTargets = new[] { null, cc.level1Video [0], cc.Videos, cc.level3EndVideo [1], cc.level4EndVideo [0],
 			cc.level5StartVideo [0], cc.level6StartVideo [0], null, cc.level8EndVideo [0], cc.level9StartVideo [0] }
 			.Select (g => g ? g.transform : null).ToArray ();

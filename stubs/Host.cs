@@ -59,14 +59,14 @@ namespace UnityStandIn {
 			building = true;
 			scenes [index].Value ();
 			building = false;
-			Wake (objects.ToList ());
+			Wake (objects.SelectMany (g => g.components).ToList ());
 		}
 
-		/// <summary>Awake (disabled behaviours too), then OnEnable, for the active objects among these.</summary>
-		internal static void Wake (IEnumerable<GameObject> gos) {
+		/// <summary>Awake (disabled behaviours too), then OnEnable, for those of these on active objects.</summary>
+		internal static void Wake (IEnumerable<Component> components) {
 			if (building)
 				return;
-			List<Behaviour> all = gos.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<Behaviour> ()).ToList ();
+			List<Behaviour> all = components.OfType<Behaviour> ().Where (b => b.gameObject.activeInHierarchy).ToList ();
 			foreach (Behaviour b in all.Where (b => !b.awoken)) {
 				b.awoken = true;
 				Call (b, "Awake", null);

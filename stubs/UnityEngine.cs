@@ -27,7 +27,7 @@ namespace UnityEngine {
 			copy.name += "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			Host.Wake (copy.Tree ());
+			Host.Wake (copy.Tree ().SelectMany (g => g.components));
 			return copy;
 		}
 	}
@@ -50,13 +50,12 @@ namespace UnityEngine {
 			bool was = activeInHierarchy;
 			self = value;
 			if (!was && activeInHierarchy)
-				Host.Wake (Tree ());
+				Host.Wake (Tree ().SelectMany (g => g.components));
 		}
 		public T AddComponent<T> () where T : Component, new () {
 			T c = new T ();
 			Attach (c);
-			if (activeInHierarchy)
-				Host.Wake (new[] { this });
+			Host.Wake (new[] { c });
 			return c;
 		}
 		internal void Attach (Component c) {
