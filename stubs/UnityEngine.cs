@@ -116,12 +116,10 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		internal virtual Component Copy () { return (Component)MemberwiseClone (); }
 		public T GetComponent<T> () where T : class { return gameObject.GetComponent<T> (); }
-		public T GetComponentInChildren<T> () where T : class { return gameObject.GetComponentInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> () where T : class { return gameObject.GetComponentsInChildren<T> (); }
 		public void SendMessage (string methodName, object value = null) { gameObject.SendMessage (methodName, value); }
 		public void SendMessageUpwards (string methodName, object value = null) { gameObject.SendMessageUpwards (methodName, value); }
