@@ -51,8 +51,7 @@ namespace UnityStandIn {
 		public static IEnumerable<GameObject> sceneObjects { get { return objects.Where (g => g); } }
 
 		static void Load (int index) {
-			foreach (GameObject g in objects.ToList ())
-				Kill (g);
+			objects.ForEach (Mark);
 			objects.Clear ();
 			routines.Clear ();
 			level = index;
@@ -208,11 +207,15 @@ namespace UnityStandIn {
 
 		internal static void Destroy (UnityEngine.Object o) { doomed.Add (o); }
 
+		static void Mark (GameObject g) {
+			g.destroyed = true;
+			g.components.ForEach (c => c.destroyed = true);
+		}
+
 		static void Kill (UnityEngine.Object o) {
 			if (o is GameObject g) {
 				foreach (GameObject part in g.Tree ().ToList ()) {
-					part.destroyed = true;
-					part.components.ForEach (c => c.destroyed = true);
+					Mark (part);
 					objects.Remove (part);
 				}
 				g.transform.parent?.children.Remove (g.transform);
