@@ -37,6 +37,9 @@ public class TimeController : MonoBehaviour {
 	public GameObject alertDialoge;
 	public GameObject door;
 	bool check1;
+	// Update starts an end coroutine on every frame its condition holds; the first one latches this,
+	// so a level ends once.
+	bool isLevelEnded;
 
 	[HideInInspector] 
 	public bool canJump;
@@ -63,6 +66,8 @@ public class TimeController : MonoBehaviour {
 	}
 	IEnumerator Dai_Fail()
 	{
+		if (isLevelEnded) yield break;
+		isLevelEnded = true;
 		print ("it is called......");
 		yield return new WaitForSeconds (1);
 		GameObject.FindWithTag ("MainCamera").GetComponent<GameDialogs> ().Dia_Failed (string.Empty);
@@ -236,6 +241,8 @@ public class TimeController : MonoBehaviour {
 	/// </summary>
 	IEnumerator levelComplete()
 	{
+		if (isLevelEnded) yield break;
+		isLevelEnded = true;
 		GetComponent<GameDialogs> ().heathBar.SetActive (false);
 		GetComponent<GameDialogs> ().btn_Shoot.SetActive (false);
 		yield return new WaitForSeconds (2.5f);
@@ -245,6 +252,8 @@ public class TimeController : MonoBehaviour {
 	}
 	IEnumerator levelFail(string statement)
 	{
+		if (isLevelEnded) yield break;
+		isLevelEnded = true;
 		GetComponent<GameDialogs> ().heathBar.SetActive (false);
 		GetComponent<GameDialogs> ().btn_Shoot.SetActive (false);
 		yield return new WaitForSeconds (2.5f);

@@ -50,6 +50,16 @@ public class ArenaTests {
 		Arena (9);
 		Commands ("set TimeController.heliIsCrashed true", "wait 1.1");
 		Assert.NotNull (Find ("FailedDialog"));
+		Commands ("wait 2");
+		Assert.Single (Host.log, line => line == "it is called......");
+	}
+
+	[Fact]
+	public void AFailAndAWinInOneFrameEndTheArenaOnce () {
+		Arena (4);
+		Commands ("set TimeController.enemyCounter 10", "set TimeController.policeCounter 1", "wait 2.6");
+		Assert.Equal ("Do Not kill the Police Man!", Reason ());
+		Assert.Null (Find ("SuccessDialog"));
 	}
 
 	[Fact]
