@@ -137,7 +137,7 @@ public class CustomContoller : MonoBehaviour
 			GetComponent<JoystickEvent> ().person = SuperHeros [5];
 			// Only level 8 moves the hero to a player spawn point. The other levels keep the hero
 			// where the scene placed it.
-			player.transform.position = new Vector3(spawnPointsPlayer[1].transform.position.x, spawnPointsPlayer[1].transform.position.y, spawnPointsPlayer[1].transform.position.z); 
+			player.transform.position = spawnPointsPlayer[1].transform.position; 
 			player.transform.rotation  = spawnPointsPlayer[1].transform.rotation;
 			gameManager.GetComponent<EnemySpawner> ().Player = SuperHeros [5];
 			for(int i=0;i<level8StartVideo.Length;i++){
@@ -225,7 +225,7 @@ public class CustomContoller : MonoBehaviour
 			RenderSettings.fog = true;
 			spawnPointsEnemies[7].SetActive(true);
 			// The level 12 start object is moved to player spawn point 4 before Play activates it.
-			level12StartVideo[0].transform.position = new Vector3(spawnPointsPlayer[4].transform.position.x, spawnPointsPlayer[4].transform.position.y, spawnPointsPlayer[4].transform.position.z);
+			level12StartVideo[0].transform.position = spawnPointsPlayer[4].transform.position;
 			player=SuperHeros[10];
 			controlls= PlayerControlls[10];
 			GetComponent<JoystickEvent> ().person = SuperHeros [10];
@@ -240,7 +240,7 @@ public class CustomContoller : MonoBehaviour
 			healtbar.GetComponent<Image> ().sprite = Faces [10];
 			RenderSettings.fog = true;
 			spawnPointsEnemies[4].SetActive(true);
-			level11StartVideo[0].transform.position = new Vector3(spawnPointsPlayer[5].transform.position.x, spawnPointsPlayer[5].transform.position.y, spawnPointsPlayer[5].transform.position.z);
+			level11StartVideo[0].transform.position = spawnPointsPlayer[5].transform.position;
 			player=SuperHeros[1];
 			controlls= PlayerControlls[1];
 			GetComponent<JoystickEvent> ().person = SuperHeros [1];
@@ -282,7 +282,7 @@ public class CustomContoller : MonoBehaviour
 	}
 	void Update () {
 		timeText.GetComponent<Text> ().text = ((int)levelTime).ToString();
-		EnemiesKilled.GetComponent<Text> ().text = (enemyCounter).ToString();
+		EnemiesKilled.GetComponent<Text> ().text = enemyCounter.ToString();
 
 		if (LevelManager.Instance.currentLevel.levelNumber == 6 || LevelManager.Instance.currentLevel.levelNumber == 12) {
 			// Below 1.5 units the hero counts as landed. Control children 0 and 3 come back and
@@ -348,7 +348,7 @@ public class CustomContoller : MonoBehaviour
 			// This runs once, after the first kill. The last entry of level7StartVideo is skipped,
 			// and null entries are checked because they may have been destroyed.
 			if (enemyCounter == 1 && !IsDone) {
-				IsDone = true; ;
+				IsDone = true;
 				for(int i=0;i<level7StartVideo.Length - 1;i++){
 					if(level7StartVideo[i]){
 						level7StartVideo [i].GetComponent<Shooter> ().castleStoppingDistance = 50;

@@ -16,8 +16,7 @@ public class PathShow : MonoBehaviour {
 				if(AllPaths[i] != transform)
 				{
 
-					int x = i - 1;
-					Gizmos.DrawLine(AllPaths[x].position,AllPaths[i].position);
+					Gizmos.DrawLine(AllPaths[i - 1].position,AllPaths[i].position);
 				}
 
 			}

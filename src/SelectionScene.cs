@@ -80,13 +80,11 @@ public class SelectionScene : MonoBehaviour {
 	}
 
 	void Start () {
-		int lastLevelNumber = 1;
 		// The scene needs objects named Level1 to LevelN; child 0 is hidden to unlock each one.
 		for (int i = 1; i <= unlockedLevels; i++) 
 		{
 			GameObject.Find("Level"+i).transform.GetChild(0).gameObject.SetActive(false);
 			GameObject.Find ("Level" + i).GetComponent<Button> ().enabled = true;
-			lastLevelNumber = i;
 		}
 		Time.timeScale =1;
 	}
